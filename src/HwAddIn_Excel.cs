@@ -5,8 +5,6 @@ using System;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Microsoft.VisualStudio.Tools.Applications.Runtime;
-using ExcelAlign = Microsoft.Office.Interop.Excel.Constants;
 using Newtonsoft.Json;
 using System.Linq.Expressions;
 
@@ -34,7 +32,7 @@ namespace ExcelPlanAddIn
             #endregion
             ClearGanttArea(worksheet);
             DrawWorkName(worksheet, GanttWorkName);
-            string[] inStr = null;
+            string inStr = null;
             if (DescriptionList != null)
             {
                 inStr = JsonDateParser.ParseStringJson(DescriptionList);

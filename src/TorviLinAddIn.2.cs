@@ -64,7 +64,7 @@ namespace ExcelPlanAddIn
 
                 // 绘制横向条形图
                 List<(DateTime, DateTime)> restDateTime = JsonDateParser.GetRestDays(restdays);
-                if(barStyle == BarLineStyle.Single)
+                if(barStyle == BarLineStyle.SingleRow)
                 {
                     DrawSingleRowHorizontalBar(worksheet, startCol, startDate, endDate, tasks, ref captionRow);
                 }

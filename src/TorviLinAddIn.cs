@@ -10,7 +10,6 @@ namespace ExcelPlanAddIn
     public partial class TorviLinAddIn
     {
 
-        private static BarLineStyle barStyle;
         private void DrawGanttChart(Excel.Worksheet worksheet, List<Task> tasks, List<string> restdays, List<string> infoSheet, int startCol, string description, double daysPerColumn, BarLineStyle barStyle)
         {
             try
@@ -90,7 +89,7 @@ namespace ExcelPlanAddIn
                 List<(DateTime, DateTime)> restdaysDate = JsonDateParser.GetRestDays(restdays);
 
 
-                if (barStyle == BarLineStyle.SingleRowText)
+                if (barStyle == BarLineStyle.SingleRow)
                 {
                     /*
                      *单行任务显示为文字，要方便用户选择与编辑，需要串行不唯一限制

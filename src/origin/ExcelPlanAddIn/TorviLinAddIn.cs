@@ -22,5 +22,26 @@ namespace ExcelPlanAddIn
             /// </summary>
             MultipleRow,
         }
+
+        private void TorviLinAddIn_Load(object sender, RibbonUIEventArgs e)
+        {
+
+        }
+
+        /// <summary>
+        /// 读取当前sheet表数据并绘制横道图
+        /// </summary>
+        private void button1_Click(object sender, RibbonControlEventArgs e)
+        {
+            TaskList.Clear();
+            RestdayList.Clear();
+            DescriptionList.Clear();
+            InfoSheet.Clear();
+            GanttWorkName.Clear();
+            StartTimeColIndex = -1;
+            EndTimeColIndex = -1;
+            ReadDataFromSheet();
+            DrawMultipleRowGanttChart();
+        }
     }
 }

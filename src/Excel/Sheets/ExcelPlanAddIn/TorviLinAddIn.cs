@@ -11,6 +11,11 @@ namespace ExcelPlanAddIn
 {
     public partial class TorviLinAddIn : RibbonBase
     {
+        /// <summary>
+        /// 必需的设计器变量。
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(TorviLinAddIn));
@@ -176,6 +181,23 @@ namespace ExcelPlanAddIn
             this.group2.PerformLayout();
             this.ResumeLayout(false);
         }
+
+        internal Microsoft.Office.Tools.Ribbon.RibbonTab tab1;
+        internal Microsoft.Office.Tools.Ribbon.RibbonGroup group1;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton button1;
+        internal Microsoft.Office.Tools.Ribbon.RibbonGroup group3;
+        internal Microsoft.Office.Tools.Ribbon.RibbonMenu menu1;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton _1day;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton _2days;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton _3days;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton _5days;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton _10days;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton _15days;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton _20days;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton _30days;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton Inputstep;
+        internal Microsoft.Office.Tools.Ribbon.RibbonGroup group2;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton singleRowBar;
 
         // 设置开始列与结束列
         static int StartTimeColIndex = -1;
