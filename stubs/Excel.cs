@@ -265,7 +265,8 @@ namespace Microsoft.Office.Interop.Excel
             {
                 return;
             }
-            foreach (IXLCell cell in Area.CellsUsed(XLCellsUsedOptions.Contents).Where(cell => !cell.Address.Equals(sheet.Cell(Row, Column).Address)))
+            IXLAddress first = sheet.Cell(Row, Column).Address;
+            foreach (IXLCell cell in Area.CellsUsed(XLCellsUsedOptions.Contents).Where(cell => !cell.Address.Equals(first)))
             {
                 cell.Clear(XLClearOptions.Contents);
             }
