@@ -25,9 +25,9 @@ namespace ExcelPlanAddIn
             {
                 Version = plan.Version,
                 Count = int.Parse(plan.Count),
-                ShowActualWork = GetText(actual.AdditionalData, "show"),
-                Location = GetText(barText.AdditionalData, "location"),
-                locationText = GetText(barText.AdditionalData, "text"),
+                ShowActualWork = GetText(actual?.AdditionalData, "show"),
+                Location = GetText(barText?.AdditionalData, "location"),
+                locationText = GetText(barText?.AdditionalData, "text"),
             };
             planBarData.PlanDate.AddRange(GetDates(plan));
             planBarData.ActualDate.AddRange(GetDates(actual));
@@ -66,7 +66,7 @@ namespace ExcelPlanAddIn
 
         private static IEnumerable<JToken> GetItems(BaseData data)
         {
-            for (int i = 1; i <= int.Parse(data.Count); i++)
+            for (int i = 1; data != null && i <= int.Parse(data.Count); i++)
             {
                 yield return data.AdditionalData[i.ToString()];
             }

@@ -36,7 +36,7 @@ namespace ExcelPlanAddIn
                         {
                             startDate = bardata.PlanDate[0].Item1;
                         }
-                        if (bardata.ActualDate[0].Item1 < startDate && bardata.ShowActualWork == "1")
+                        if (bardata.ShowActualWork == "1" && bardata.ActualDate[0].Item1 < startDate)
                         {
                             startDate = bardata.ActualDate[0].Item1;
                         }
@@ -46,7 +46,7 @@ namespace ExcelPlanAddIn
                             var timeitem = bardata.PlanDate[bardata.PlanDate.Count - 1];
                             endDate = timeitem.Item2.AddDays(-1);
                         }
-                    if (bardata.ActualDate[bardata.ActualDate.Count - 1].Item2 > endDate && bardata.ShowActualWork == "1")
+                    if (bardata.ShowActualWork == "1" && bardata.ActualDate[bardata.ActualDate.Count - 1].Item2 > endDate)
                     {
 
                         var timeitem = bardata.ActualDate[bardata.ActualDate.Count - 1];

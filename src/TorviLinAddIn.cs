@@ -43,7 +43,7 @@ namespace ExcelPlanAddIn
                     {
                         minDate = planBarData1.PlanDate[0].Item1;
                     }
-                    if (planBarData1.ActualDate[0].Item1 < minDate && planBarData1.ShowActualWork == "1")
+                    if (planBarData1.ShowActualWork == "1" && planBarData1.ActualDate[0].Item1 < minDate)
                     {
                         minDate = planBarData1.ActualDate[0].Item1;
                     }
@@ -52,7 +52,7 @@ namespace ExcelPlanAddIn
                         maxDate = planBarData1.PlanDate[planBarData1.PlanDate.Count - 1].Item2;
                         maxDate = maxDate.AddDays(-1);
                     }
-                    if (planBarData1.ActualDate[planBarData1.ActualDate.Count - 1].Item2 > maxDate && planBarData1.ShowActualWork == "1")
+                    if (planBarData1.ShowActualWork == "1" && planBarData1.ActualDate[planBarData1.ActualDate.Count - 1].Item2 > maxDate)
                     {
                         maxDate = planBarData1.ActualDate[planBarData1.ActualDate.Count - 1].Item2;
                         maxDate = maxDate.AddDays(-1);

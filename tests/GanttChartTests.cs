@@ -47,6 +47,24 @@ namespace ExcelPlanAddIn.Tests
         }
 
         [Fact]
+        public void Button1DrawsEveryTaskWhenAHeaderBarTextOrActualCellIsEmpty()
+        {
+            Host.Open();
+            Globals.ThisAddIn.Application.ActiveWorkbook.ActiveSheet.Cells[1, 5].Value2 = null;
+            Globals.ThisAddIn.Application.ActiveWorkbook.ActiveSheet.Cells[2, 9].Value2 = null;
+            Globals.ThisAddIn.Application.ActiveWorkbook.ActiveSheet.Cells[3, 7].Value2 = null;
+            Host.Ribbon.button1.PerformClick();
+            IXLWorksheet sheet = Host.Saved();
+
+            Assert.Equal("", sheet.Cell("E3").GetString());
+            // 基础工程 without its text, 主体结构 without its actual rows, and 装饰装修 still drawn after them
+            Assert.Equal("", sheet.Cell("F4").GetString());
+            Assert.True(sheet.IsMerged("B7:B9"));
+            Assert.Equal("装饰装修", sheet.Cell("B10").GetText());
+            Assert.Equal(XLColor.FromArgb(255, 192, 0), sheet.Cell("AO11").Style.Fill.BackgroundColor);
+        }
+
+        [Fact]
         public void Button1LeavesAWorkbookNotNamedAsThePlanProgramNamesIt()
         {
             Host.Open("OfficeBuilding24-03-01-09h30m00.xlsx");

@@ -74,8 +74,8 @@ namespace ExcelPlanAddIn
 						worksheet.Range[worksheet.Cells[startRow + 1, 1], worksheet.Cells[startRow + rowCount, firstColumn - 1]].Merge();
 						worksheet.Cells[startRow + 1, 1].Value2 = describe;
 						worksheet.Range[worksheet.Cells[startRow + 1, 1], worksheet.Cells[startRow + rowCount, firstColumn - 1]].Borders.LineStyle = Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous;
-						return;
 					}
+					return;
 				}
 			}
 			for (int i = 0; i < InfoSheets.Count; i++)

@@ -53,7 +53,7 @@ namespace ExcelPlanAddIn
                 Range rangeFirstLine = ws.UsedRange.Rows[1, Type.Missing] as Range;
                 for (int i = 1; i < columnNum-6; i++)
                 {
-                    string str = rangeFirstLine.Cells[1, i].Value2.ToString();
+                    string str = ReadCellValueSafe(rangeFirstLine.Cells[1, i]);
                     GanttWorkName.Add(str);
                     if (str == "开始时间" || str == "开工时间")
                     {
@@ -78,13 +78,13 @@ namespace ExcelPlanAddIn
                     if (null != range)
                     {
                         //工时
-                        task.WorktimeJson = range.Cells[1, columnNum-6].Value2.ToString();
+                        task.WorktimeJson = ReadCellValueSafe(range.Cells[1, columnNum-6]);
                         //实际
-                        task.ActualtimeJson = range.Cells[1, columnNum-5].Value2.ToString();
+                        task.ActualtimeJson = ReadCellValueSafe(range.Cells[1, columnNum-5]);
 
-                        task.BarStyleJson = range.Cells[1, columnNum-4].Value2.ToString();
+                        task.BarStyleJson = ReadCellValueSafe(range.Cells[1, columnNum-4]);
 
-                        task.BarTextJson = range.Cells[1, columnNum-3].Value2.ToString();
+                        task.BarTextJson = ReadCellValueSafe(range.Cells[1, columnNum-3]);
                         TaskList.Add(task);
                     }
                 }
