@@ -33,7 +33,7 @@ namespace ExcelPlanAddIn
             planBarData.ActualDate.AddRange(GetDates(actual));
             foreach (JToken item in GetItems(barStyle))
             {
-                planBarData.BarCLs.Add((int)item[0]);
+                planBarData.BarColors.Add((int)item[0]);
                 planBarData.BarStyles.Add((int)item[1]);
             }
             return planBarData;

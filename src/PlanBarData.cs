@@ -58,7 +58,7 @@ namespace ExcelPlanAddIn
 
         public List<(DateTime ActualStart, DateTime ActualFinish)> ActualDate { get; set; }
 
-        public List<int> BarCLs { get; set; }
+        public List<int> BarColors { get; set; }
 
         public List<int> BarStyles { get; set; }
 
@@ -72,7 +72,7 @@ namespace ExcelPlanAddIn
         {
             PlanDate = new List<(DateTime PlanStart, DateTime PlanFinish)>();
             ActualDate = new List<(DateTime ActualStart, DateTime ActualFinish)>();
-            BarCLs = new List<int>();
+            BarColors = new List<int>();
             BarStyles = new List<int>();
         }
     }

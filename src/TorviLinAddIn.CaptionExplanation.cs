@@ -18,7 +18,7 @@ namespace ExcelPlanAddIn
          * 
          */
         private void DrawCaptionExplanation(Excel.Worksheet worksheet, int startCol, double totaldays,
-            List<(string recordtime, string text)> InfoSheets, int startRow, string describe, double daysPerColumn)
+            List<(string position, string text)> InfoSheets, int startRow, string describe, double daysPerColumn)
         {
            
             try
@@ -48,7 +48,7 @@ namespace ExcelPlanAddIn
                         string text = InfoSheets[index].text;
                         text = text.Replace("\r\n", "");
 
-                        string[] items = InfoSheets[index].recordtime.Split('-');
+                        string[] items = InfoSheets[index].position.Split('-');
     
                         int row = int.Parse(items[0]);
                         int col = int.Parse(items[1]);
@@ -105,7 +105,7 @@ namespace ExcelPlanAddIn
                             string text = InfoSheets[index].text;
                             text = text.Replace("\r\n", "");
 
-                            string[] items = InfoSheets[index].recordtime.Split('-');
+                            string[] items = InfoSheets[index].position.Split('-');
 
                             int row = int.Parse(items[0]);
                             int col = int.Parse(items[1]);
@@ -154,7 +154,7 @@ namespace ExcelPlanAddIn
                 {
                     string text = InfoSheets[index].text;
 
-                    string[] items = InfoSheets[index].recordtime.Split('-');
+                    string[] items = InfoSheets[index].position.Split('-');
 
                     int row = int.Parse(items[0]);
                     int col = int.Parse(items[1]);

@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using Microsoft.Office.Tools.Ribbon;
 using Excel = Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Interop.Excel;
-using WorkBook = Microsoft.Office.Interop.Excel.Workbook;
 
 namespace ExcelPlanAddIn
 {
@@ -222,7 +221,7 @@ namespace ExcelPlanAddIn
         static List<string> InfoSheet = new List<string>();
         static string workbookName = null;
         static List<string> GanttWorkName = new List<string> { };
-        static WorkBook workbook = null;
+        static Workbook workbook = null;
         private static BarLineStyle barStyle = BarLineStyle.MultipleRow;            // 显示单行还是多行的enum
     }
 }

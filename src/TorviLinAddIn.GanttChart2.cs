@@ -118,7 +118,7 @@ namespace ExcelPlanAddIn
       }
       return result;
     }
-    private void DrawHearder(Excel.Worksheet worksheet, string header)
+    private void DrawHeader(Excel.Worksheet worksheet, string header)
     {
       Excel.Range headerRange = worksheet.Cells[1, 1];
       int lastcol = worksheet.UsedRange.Columns.Count;

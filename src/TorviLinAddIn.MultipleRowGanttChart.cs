@@ -32,15 +32,15 @@ namespace ExcelPlanAddIn
             #endregion
             ClearGanttArea(worksheet);
             DrawWorkName(worksheet, GanttWorkName);
-            string inStr = null;
+            string description = null;
             if (DescriptionList != null)
             {
-                inStr = JsonDateParser.ParseStringJson(DescriptionList);
+                description = JsonDateParser.ParseStringJson(DescriptionList);
             }
             barStyle = BarLineStyle.MultipleRow;
-            DrawGanttChart(worksheet, TaskList, RestdayList, InfoSheet, GanttWorkName.Count+1, inStr,1,barStyle);
+            DrawGanttChart(worksheet, TaskList, RestdayList, InfoSheet, GanttWorkName.Count+1, description,1,barStyle);
             string headText = workbookName.Substring(0, workbookName.Length- 22);
-            DrawHearder(worksheet, headText);
+            DrawHeader(worksheet, headText);
             worksheet.Range[worksheet.Cells[3, 1], worksheet.Cells[3, GanttWorkName.Count+1]].RowHeight = 12;
             worksheet.Range[worksheet.Cells[2, 1], worksheet.Cells[3, GanttWorkName.Count+1]].Borders.LineStyle = XlLineStyle.xlContinuous;
             var lineRange = worksheet.UsedRange;

@@ -42,7 +42,7 @@ namespace ExcelPlanAddIn
             var projectName = workbookName.Substring(0, workbookName.Length - 22);
 
             //ヘッダーの描画
-            DrawHearder(sheet, projectName);
+            DrawHeader(sheet, projectName);
 
             sheet.Range[sheet.Cells[3,1], sheet.Cells[3, GanttWorkName.Count+1]].RowHeight = 12;
 
@@ -94,7 +94,7 @@ namespace ExcelPlanAddIn
             var projectName = workbookName.Substring(0, workbookName.Length - 22);
 
             //ヘッダーの描画
-            DrawHearder(sheet, projectName);
+            DrawHeader(sheet, projectName);
 
             sheet.Range[sheet.Cells[3, 1], sheet.Cells[3, GanttWorkName.Count + 1]].RowHeight = 12;
 

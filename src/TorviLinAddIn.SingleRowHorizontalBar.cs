@@ -33,7 +33,7 @@ namespace ExcelPlanAddIn
 						range.Borders[XlBordersIndex.xlEdgeRight].LineStyle = XlLineStyle.xlContinuous;
 						range.Borders[XlBordersIndex.xlEdgeTop].LineStyle = XlLineStyle.xlContinuous;
 						range.Borders[XlBordersIndex.xlEdgeBottom].LineStyle = XlLineStyle.xlContinuous;
-						range.Interior.Color = info.BarCLs[j];
+						range.Interior.Color = info.BarColors[j];
 						range.Interior.Pattern = info.BarStyles[j];
 					}
 					worksheet.Range[worksheet.Cells[curRow + 1, startCol], worksheet.Cells[curRow + 1, startCol + totalDays]].Borders[XlBordersIndex.xlEdgeBottom].LineStyle = XlLineStyle.xlContinuous;

@@ -20,24 +20,24 @@ namespace ExcelPlanAddIn
         {
             Excel.Application app = Globals.ThisAddIn.Application;
             app.DisplayAlerts = false;
-            Microsoft.Office.Interop.Excel.Worksheet Sheet1 = workbook.ActiveSheet;
+            Microsoft.Office.Interop.Excel.Worksheet worksheet = workbook.ActiveSheet;
             //Draw 工作
-            ClearGanttArea(Sheet1);
-            DrawWorkName(Sheet1, GanttWorkName);
+            ClearGanttArea(worksheet);
+            DrawWorkName(worksheet, GanttWorkName);
             string description = null;
             if (DescriptionList != null)
             {
                 description = JsonDateParser.ParseStringJson(DescriptionList);
             }
 
-            DrawGanttChart(Sheet1, TaskList, RestdayList, InfoSheet, GanttWorkName.Count + 1, description, 10, barStyle);
+            DrawGanttChart(worksheet, TaskList, RestdayList, InfoSheet, GanttWorkName.Count + 1, description, 10, barStyle);
             //Draw Lineation
-            string filename = workbookName.Substring(0, workbookName.Length - 22);
-            DrawHearder(Sheet1, filename);
-            Sheet1.Range[Sheet1.Cells[3, 1], Sheet1.Cells[3, GanttWorkName.Count + 1]].RowHeight = 12;
-            Sheet1.Range[Sheet1.Cells[2, 1], Sheet1.Cells[3, GanttWorkName.Count + 1]].Borders.LineStyle = XlLineStyle.xlContinuous;
+            string projectName = workbookName.Substring(0, workbookName.Length - 22);
+            DrawHeader(worksheet, projectName);
+            worksheet.Range[worksheet.Cells[3, 1], worksheet.Cells[3, GanttWorkName.Count + 1]].RowHeight = 12;
+            worksheet.Range[worksheet.Cells[2, 1], worksheet.Cells[3, GanttWorkName.Count + 1]].Borders.LineStyle = XlLineStyle.xlContinuous;
 
-            Range usedRange = Sheet1.UsedRange;
+            Range usedRange = worksheet.UsedRange;
 
             usedRange.Borders[XlBordersIndex.xlEdgeTop].LineStyle = XlLineStyle.xlContinuous;//上边框
 
@@ -56,23 +56,23 @@ namespace ExcelPlanAddIn
            
             Excel.Application app = Globals.ThisAddIn.Application;
             app.DisplayAlerts = false;
-            Microsoft.Office.Interop.Excel.Worksheet Sheet1 = workbook.ActiveSheet;
-            ClearGanttArea(Sheet1);
+            Microsoft.Office.Interop.Excel.Worksheet worksheet = workbook.ActiveSheet;
+            ClearGanttArea(worksheet);
             //Draw 工作
-            DrawWorkName(Sheet1, GanttWorkName);
+            DrawWorkName(worksheet, GanttWorkName);
             string description = null;
             if (DescriptionList != null)
             {
                 description = JsonDateParser.ParseStringJson(DescriptionList);
             }
-            DrawGanttChart(Sheet1, TaskList, RestdayList, InfoSheet, GanttWorkName.Count + 1, description, 15, barStyle);
+            DrawGanttChart(worksheet, TaskList, RestdayList, InfoSheet, GanttWorkName.Count + 1, description, 15, barStyle);
             //Draw Lineation
-            string filename = workbookName.Substring(0, workbookName.Length - 22);
-            DrawHearder(Sheet1, filename);
-            Sheet1.Range[Sheet1.Cells[3, 1], Sheet1.Cells[3, GanttWorkName.Count + 1]].RowHeight = 12;
-            Sheet1.Range[Sheet1.Cells[2, 1], Sheet1.Cells[3, GanttWorkName.Count + 1]].Borders.LineStyle = XlLineStyle.xlContinuous;
+            string projectName = workbookName.Substring(0, workbookName.Length - 22);
+            DrawHeader(worksheet, projectName);
+            worksheet.Range[worksheet.Cells[3, 1], worksheet.Cells[3, GanttWorkName.Count + 1]].RowHeight = 12;
+            worksheet.Range[worksheet.Cells[2, 1], worksheet.Cells[3, GanttWorkName.Count + 1]].Borders.LineStyle = XlLineStyle.xlContinuous;
 
-            Range usedRange = Sheet1.UsedRange;
+            Range usedRange = worksheet.UsedRange;
 
             usedRange.Borders[XlBordersIndex.xlEdgeTop].LineStyle = XlLineStyle.xlContinuous;//上边框
 

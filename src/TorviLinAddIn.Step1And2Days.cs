@@ -23,7 +23,7 @@ namespace ExcelPlanAddIn
             }
             DrawGanttChart(ws, TaskList, RestdayList, InfoSheet, GanttWorkName.Count+1,descriptions, 1, barStyle);
             string projectName = workbookName.Substring(0, workbookName.Length -22);
-            DrawHearder(ws, projectName);
+            DrawHeader(ws, projectName);
 
 
             var hrange = ws.Range[ws.Cells[3, 1], ws.Cells[3, GanttWorkName.Count + 1]];
@@ -57,7 +57,7 @@ namespace ExcelPlanAddIn
             }
             DrawGanttChart(ws, TaskList, RestdayList, InfoSheet, GanttWorkName.Count + 1, descriptions, 2, barStyle);
             string projectName = workbookName.Substring(0, workbookName.Length - 22);
-            DrawHearder(ws, projectName);
+            DrawHeader(ws, projectName);
 
             var hrange = ws.Range[ws.Cells[3, 1], ws.Cells[3, GanttWorkName.Count + 1]];
             dynamic range1 = hrange;

@@ -32,15 +32,15 @@ namespace ExcelPlanAddIn
 			Worksheet ws = workbook.ActiveSheet;
 			ClearGanttArea(ws);
 			DrawWorkName(ws, GanttWorkName);
-			string descriptionJson = null;
+			string description = null;
 			if (DescriptionList != null)
 			{
-				descriptionJson = JsonDateParser.ParseStringJson(DescriptionList);
+				description = JsonDateParser.ParseStringJson(DescriptionList);
 			}
-			DrawGanttChart(ws, TaskList, RestdayList, InfoSheet, GanttWorkName.Count + 1, descriptionJson, 30, barStyle);
+			DrawGanttChart(ws, TaskList, RestdayList, InfoSheet, GanttWorkName.Count + 1, description, 30, barStyle);
 
 			string projectName = workbookName.Substring(0, workbookName.Length - 22);
-			DrawHearder(ws, projectName);
+			DrawHeader(ws, projectName);
 			//设置行高
 			ws.Range[ws.Cells[3, 1], ws.Cells[3, GanttWorkName.Count + 1]].RowHeight = 12;
 			//边框
@@ -74,15 +74,15 @@ namespace ExcelPlanAddIn
 			Worksheet ws = workbook.ActiveSheet;
 			ClearGanttArea(ws);
 			DrawWorkName(ws, GanttWorkName);
-			string descriptionJson = null;
+			string description = null;
 			if (DescriptionList != null)
 			{
-				descriptionJson = JsonDateParser.ParseStringJson(DescriptionList);
+				description = JsonDateParser.ParseStringJson(DescriptionList);
 			}
-			DrawGanttChart(ws, TaskList, RestdayList, InfoSheet, GanttWorkName.Count + 1, descriptionJson, num, barStyle);
+			DrawGanttChart(ws, TaskList, RestdayList, InfoSheet, GanttWorkName.Count + 1, description, num, barStyle);
 
 			string projectName = workbookName.Substring(0, workbookName.Length - 22);
-			DrawHearder(ws, projectName);
+			DrawHeader(ws, projectName);
 			//设置行高
 			ws.Range[ws.Cells[3, 1], ws.Cells[3, GanttWorkName.Count + 1]].RowHeight = 12;
 			//边框

@@ -17,14 +17,14 @@ namespace ExcelPlanAddIn
             Excel.Worksheet excelSheet = workbook.ActiveSheet;
             ClearGanttArea(excelSheet);
             DrawWorkName(excelSheet, GanttWorkName);
-            string jsonstring = null;
+            string description = null;
             if (DescriptionList != null)
             {
-                jsonstring = JsonDateParser.ParseStringJson(DescriptionList);
+                description = JsonDateParser.ParseStringJson(DescriptionList);
             }
-            DrawGanttChart(excelSheet, TaskList, RestdayList, InfoSheet, GanttWorkName.Count + 1, jsonstring, 3, barStyle);
+            DrawGanttChart(excelSheet, TaskList, RestdayList, InfoSheet, GanttWorkName.Count + 1, description, 3, barStyle);
             var name = workbookName.Substring(0, workbookName.Length - 22);
-            DrawHearder(excelSheet, name);
+            DrawHeader(excelSheet, name);
             excelSheet.Range[excelSheet.Cells[3, 1], excelSheet.Cells[3, GanttWorkName.Count + 1]].RowHeight = 12;
             excelSheet.Range[excelSheet.Cells[2, 1], excelSheet.Cells[3, GanttWorkName.Count + 1]].Borders.LineStyle = Excel.XlLineStyle.xlContinuous;
             Excel.Range ran1 = excelSheet.UsedRange;
@@ -42,14 +42,14 @@ namespace ExcelPlanAddIn
             Excel.Worksheet excelSheet = workbook.ActiveSheet;
             ClearGanttArea(excelSheet);
             DrawWorkName(excelSheet, GanttWorkName);
-            string jsonstring = null;
+            string description = null;
             if (DescriptionList != null)
             {
-                jsonstring = JsonDateParser.ParseStringJson(DescriptionList);
+                description = JsonDateParser.ParseStringJson(DescriptionList);
             }
-            DrawGanttChart(excelSheet, TaskList, RestdayList, InfoSheet, GanttWorkName.Count + 1, jsonstring, 5, barStyle);
+            DrawGanttChart(excelSheet, TaskList, RestdayList, InfoSheet, GanttWorkName.Count + 1, description, 5, barStyle);
             var name = workbookName.Substring(0, workbookName.Length - 22);
-            DrawHearder(excelSheet, name);
+            DrawHeader(excelSheet, name);
             excelSheet.Range[excelSheet.Cells[3, 1], excelSheet.Cells[3, GanttWorkName.Count + 1]].RowHeight = 12;
             excelSheet.Range[excelSheet.Cells[2, 1], excelSheet.Cells[3, GanttWorkName.Count + 1]].Borders.LineStyle = Excel.XlLineStyle.xlContinuous;
             Excel.Range ran1 = excelSheet.UsedRange;

@@ -53,20 +53,20 @@ namespace ExcelPlanAddIn
         {
             if (textWidth == 0) return 0;
 
-            var fordayDate = 2d / daysPerColumn;
-            var textToDay = totaldays * fordayDate;
+            var dayColumnWidth = 2d / daysPerColumn;
+            var availableWidth = totaldays * dayColumnWidth;
 
             //如果开始列就能容纳文字
-            if (textToDay >= textWidth)
+            if (availableWidth >= textWidth)
             {
-                return (int)Math.Ceiling(textWidth / fordayDate);
+                return (int)Math.Ceiling(textWidth / dayColumnWidth);
             }
 
             // 文字长度超过开始列,逐列累加宽度直到能容纳文字,否则返回 -1
             for (int col = 1; col < startCol; col++)
             {
-                textToDay += col * widthInExcel;
-                if (textToDay >= textWidth)
+                availableWidth += col * widthInExcel;
+                if (availableWidth >= textWidth)
                 {
                     return (int)Math.Ceiling(col + totaldays);
                 }
@@ -78,9 +78,9 @@ namespace ExcelPlanAddIn
         {
             if (textWidth == 0) return 0;
 
-            var fordayDate = 2d / daysPerColumn;
+            var dayColumnWidth = 2d / daysPerColumn;
 
-            return (int)Math.Ceiling(textWidth / fordayDate);
+            return (int)Math.Ceiling(textWidth / dayColumnWidth);
         }
 
     }

@@ -20,7 +20,7 @@ namespace ExcelPlanAddIn.Tests
             Assert.Equal(new[] { (new DateTime(2024, 3, 4), new DateTime(2024, 3, 9)), (new DateTime(2024, 3, 11), new DateTime(2024, 3, 14)) }, data.PlanDate);
             Assert.Equal(new[] { (new DateTime(2024, 3, 5), new DateTime(2024, 3, 10)), (new DateTime(2024, 3, 12), new DateTime(2024, 3, 12)) }, data.ActualDate);
             Assert.Equal("1", data.ShowActualWork);
-            Assert.Equal(new[] { 255, 5287936 }, data.BarCLs);
+            Assert.Equal(new[] { 255, 5287936 }, data.BarColors);
             Assert.Equal(new[] { 1, -4162 }, data.BarStyles);
             Assert.Equal("bottom", data.Location);
             Assert.Equal("主体结构", data.locationText);
