@@ -83,10 +83,8 @@ namespace ExcelPlanAddIn
                     if (fitsInRow)
                     {
                         int totalCellsNeeded = 0;
-                        int maxCellsPerDay = 0;
                         for (int index = 0; index < eachCellsNeeded.Count; index++)
                         {
-                            maxCellsPerDay = Math.Max(maxCellsPerDay, eachCellsNeeded[index]);
                             totalCellsNeeded += eachCellsNeeded[index];
                         }
                         maxPart = (int)(startCol + totaldays - totalCellsNeeded + 1);

@@ -26,19 +26,16 @@ namespace ExcelPlanAddIn
                    tasks[0].BarTextJson);
                 DateTime minDate = planBarData.PlanDate[0].Item1;
                 DateTime maxDate = planBarData.PlanDate[0].Item2;
-                List<PlanBarData> planBarDataList = new List<PlanBarData>();
                 int rowStart = 3;
 
                 // 获取左侧文字的字体名称和字体大小
                 string actualFontName = worksheet.Cells[2, 1].Font.Name;
                 float actualFontSize = (float)worksheet.Cells[2, 1].Font.Size;
-                double actualColumnWidth = (worksheet.Cells[2, 1].ColumnWidth);
 
                 foreach (Task task in tasks)
                 {
                     PlanBarData planBarData1 = JsonDateParser.GetDateRanges(task.WorktimeJson,
                     task.ActualtimeJson, task.BarStyleJson, task.BarTextJson);
-                    planBarDataList.Add(planBarData1);
                     if (planBarData1.PlanDate[0].Item1 < minDate)
                     {
                         minDate = planBarData1.PlanDate[0].Item1;

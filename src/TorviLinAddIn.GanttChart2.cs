@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
 using Office = Microsoft.Office.Core;
 using Microsoft.Office.Tools.Excel;
 using Microsoft.Office.Tools.Ribbon;
-using Microsoft.Office.Tools.Excel;
 using Microsoft.Office.Interop.Excel;
 
 namespace ExcelPlanAddIn
@@ -43,14 +41,12 @@ namespace ExcelPlanAddIn
                         if (bardata.PlanDate[bardata.PlanDate.Count - 1].Item2 > endDate)
                         {
 
-                            var timeitem = bardata.PlanDate[bardata.PlanDate.Count - 1];
-                            endDate = timeitem.Item2.AddDays(-1);
+                            endDate = bardata.PlanDate[bardata.PlanDate.Count - 1].Item2.AddDays(-1);
                         }
                     if (bardata.ShowActualWork == "1" && bardata.ActualDate[bardata.ActualDate.Count - 1].Item2 > endDate)
                     {
 
-                        var timeitem = bardata.ActualDate[bardata.ActualDate.Count - 1];
-                        endDate = timeitem.Item2.AddDays(-1);
+                        endDate = bardata.ActualDate[bardata.ActualDate.Count - 1].Item2.AddDays(-1);
                     }
                 }
                 double totalDays = (endDate - startDate).TotalDays;
@@ -82,9 +78,7 @@ namespace ExcelPlanAddIn
                  worksheet.Cells[startCol, (startCol + totalDays )]
                 ].ColumnWidth = 2/daysPerColumn;
 
-                string targetColumn2 = ColumnNumberToLetter(startCol - 1);
-
-                string targetColumn = "A:" + targetColumn2;
+                string targetColumn = "A:" + ColumnNumberToLetter(startCol - 1);
 
                 // 调整该列宽度以适应文本
                 worksheet.Columns[targetColumn].AutoFit();
@@ -138,21 +132,21 @@ namespace ExcelPlanAddIn
     {
       switch (style)
       {
-        case -4142:
+        case (int)Excel.XlPattern.xlPatternNone:
           return Excel.XlPattern.xlPatternNone; // 无填充
-        case -4128:
+        case (int)Excel.XlPattern.xlPatternHorizontal:
           return Excel.XlPattern.xlPatternHorizontal; // 水平线
-        case -4166:
+        case (int)Excel.XlPattern.xlPatternVertical:
           return Excel.XlPattern.xlPatternVertical; // 垂直线
-        case -4121:
+        case (int)Excel.XlPattern.xlPatternDown:
           return Excel.XlPattern.xlPatternDown; // 倾斜向下
-        case -4162:
+        case (int)Excel.XlPattern.xlPatternUp:
           return Excel.XlPattern.xlPatternUp; // 倾斜向上
-        case 1:
+        case (int)Excel.XlPattern.xlPatternSolid:
           return Excel.XlPattern.xlPatternSolid; // 实线
-        case 15:
+        case (int)Excel.XlPattern.xlPatternGrid:
           return Excel.XlPattern.xlPatternGrid; // 网格
-        case 16:
+        case (int)Excel.XlPattern.xlPatternCrissCross:
           return Excel.XlPattern.xlPatternCrissCross; // 交叉区域
         default:
           return Excel.XlPattern.xlPatternSolid; // 默认实线

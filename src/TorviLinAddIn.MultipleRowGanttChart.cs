@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Newtonsoft.Json;
-using System.Linq.Expressions;
 
 namespace ExcelPlanAddIn
 {
@@ -44,7 +43,6 @@ namespace ExcelPlanAddIn
             worksheet.Range[worksheet.Cells[3, 1], worksheet.Cells[3, GanttWorkName.Count+1]].RowHeight = 12;
             worksheet.Range[worksheet.Cells[2, 1], worksheet.Cells[3, GanttWorkName.Count+1]].Borders.LineStyle = XlLineStyle.xlContinuous;
             var lineRange = worksheet.UsedRange;
-            var rowCount = lineRange.Rows.Count;
             lineRange.Borders[XlBordersIndex.xlEdgeTop].LineStyle = XlLineStyle.xlContinuous;
             lineRange.Borders[XlBordersIndex.xlEdgeBottom].LineStyle = XlLineStyle.xlContinuous;
             lineRange.Borders[XlBordersIndex.xlEdgeLeft].LineStyle = XlLineStyle.xlContinuous;
@@ -77,7 +75,7 @@ namespace ExcelPlanAddIn
                 if (value == null) return "";
                 if (value is string str && string.IsNullOrEmpty(str)) return "";
 
-                // █ 强制转 string
+                // 强制转 string
                 return value.ToString();
             }
             catch

@@ -4,13 +4,12 @@ using System.Threading.Tasks;
 using Microsoft.Office.Tools.Ribbon;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
-using System.Security.Cryptography;
 
 namespace ExcelPlanAddIn
 {
     public partial class TorviLinAddIn
     {
-        #region 8.读取sheet表数据
+        #region 读取sheet表数据
         /// <summary>
         /// 读取excel表格数据
         /// </summary>

@@ -15,7 +15,7 @@ namespace ExcelPlanAddIn
             myApplication.DisplayAlerts = false;
 
             //アクティブシートを取得
-            Microsoft.Office.Interop.Excel.Worksheet sheet = (Microsoft.Office.Interop.Excel.Worksheet)workbook.ActiveSheet;
+            Microsoft.Office.Interop.Excel.Worksheet sheet = workbook.ActiveSheet;
 
             //ガントチャート領域のクリア
             ClearGanttArea(sheet);
@@ -70,7 +70,7 @@ namespace ExcelPlanAddIn
             myApplication.DisplayAlerts = false;
 
             //アクティブシートを取得
-            Microsoft.Office.Interop.Excel.Worksheet sheet = (Microsoft.Office.Interop.Excel.Worksheet)workbook.ActiveSheet;
+            Microsoft.Office.Interop.Excel.Worksheet sheet = workbook.ActiveSheet;
 
             //ガントチャート領域のクリア
             ClearGanttArea(sheet);

@@ -4,7 +4,6 @@ using Office = Microsoft.Office.Core;
 using Microsoft.Office.Tools.Excel;
 
 using Microsoft.Office.Interop.Excel;
-using System.Data.SqlClient;
 using System.Windows.Forms;
 
 using Newtonsoft.Json;

@@ -4,7 +4,6 @@ using System;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Tools.Ribbon;
-using Microsoft.Win32;
 
 
 namespace ExcelPlanAddIn
@@ -13,7 +12,7 @@ namespace ExcelPlanAddIn
     {
         private void _1day_Click(object sender, RibbonControlEventArgs e)
         {
-            Microsoft.Office.Interop.Excel.Worksheet ws = (Microsoft.Office.Interop.Excel.Worksheet) workbook.ActiveSheet;
+            Microsoft.Office.Interop.Excel.Worksheet ws = workbook.ActiveSheet;
             ClearGanttArea(ws);
             DrawWorkName(ws, GanttWorkName);
             string descriptions =null;
@@ -27,13 +26,11 @@ namespace ExcelPlanAddIn
 
 
             var hrange = ws.Range[ws.Cells[3, 1], ws.Cells[3, GanttWorkName.Count + 1]];
-            dynamic range1 = hrange;
-            range1.RowHeight = 12;
+            hrange.RowHeight = 12;
             var wsrange = ws.Range[ws.Cells[2, 1], ws.Cells[3, GanttWorkName.Count + 1]];
             wsrange.Borders.LineStyle = XlLineStyle.xlContinuous;
 
             Microsoft.Office.Interop.Excel.Range usedrange = ws.UsedRange;
-            var rows = usedrange.Rows.Count;
 
             usedrange.Borders[XlBordersIndex.xlEdgeTop].LineStyle = XlLineStyle.xlContinuous;
             usedrange.Borders[XlBordersIndex.xlEdgeBottom].LineStyle = XlLineStyle.xlContinuous;
@@ -47,7 +44,7 @@ namespace ExcelPlanAddIn
         {
             Microsoft.Office.Interop.Excel.Application application = Globals.ThisAddIn.Application;
             application.DisplayAlerts = false;
-            Microsoft.Office.Interop.Excel.Worksheet ws = (Microsoft.Office.Interop.Excel.Worksheet)workbook.ActiveSheet;
+            Microsoft.Office.Interop.Excel.Worksheet ws = workbook.ActiveSheet;
             ClearGanttArea(ws);
             DrawWorkName(ws, GanttWorkName);
             string descriptions = null;
@@ -60,8 +57,7 @@ namespace ExcelPlanAddIn
             DrawHeader(ws, projectName);
 
             var hrange = ws.Range[ws.Cells[3, 1], ws.Cells[3, GanttWorkName.Count + 1]];
-            dynamic range1 = hrange;
-            range1.RowHeight = 12;
+            hrange.RowHeight = 12;
             var wsrange = ws.Range[ws.Cells[2, 1], ws.Cells[3, GanttWorkName.Count + 1]];
             wsrange.Borders.LineStyle = XlLineStyle.xlContinuous;
 

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
 using Office = Microsoft.Office.Core;
 using Microsoft.Office.Tools.Excel;
-using Microsoft.Win32;
-using System.Media;
 
 namespace ExcelPlanAddIn
 {

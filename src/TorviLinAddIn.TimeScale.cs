@@ -76,7 +76,7 @@ namespace ExcelPlanAddIn
                 int endRange = curCol + monthLen-1;
                 if (endRange >= startRange)
                 {
-                    Excel.Range rangeMonth = worksheet.Range[worksheet.Cells[curRow, startRange],worksheet.Cells[curRow,endRange]] as Excel.Range;
+                    Excel.Range rangeMonth = worksheet.Range[worksheet.Cells[curRow, startRange],worksheet.Cells[curRow,endRange]];
                     rangeMonth.Merge();
                     rangeMonth.Value2 = monthStart.Year.ToString() + "年" + monthStart.Month.ToString() +"月";
                     rangeMonth.HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
