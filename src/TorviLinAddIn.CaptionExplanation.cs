@@ -90,7 +90,7 @@ namespace ExcelPlanAddIn
                         maxPart = (int)(startCol + totaldays - totalCellsNeeded + 1);
 
                         //提前检测是否会越界
-                        if (maxPart < 0)
+                        if (maxPart < 2)
                         {
                             fitsInRow = false;
                         }

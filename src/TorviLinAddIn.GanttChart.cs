@@ -25,7 +25,7 @@ namespace ExcelPlanAddIn
                    tasks[0].BarStyleJson,
                    tasks[0].BarTextJson);
                 DateTime minDate = planBarData.PlanDate[0].Item1;
-                DateTime maxDate = planBarData.PlanDate[0].Item2;
+                DateTime maxDate = planBarData.PlanDate[0].Item2.AddDays(-1);
                 int rowStart = 3;
 
                 // 获取左侧文字的字体名称和字体大小

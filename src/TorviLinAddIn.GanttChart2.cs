@@ -24,7 +24,7 @@ namespace ExcelPlanAddIn
                 var bardata1 = JsonDateParser.GetDateRanges(tasks[0].WorktimeJson, tasks[0].ActualtimeJson,
                     tasks[0].BarStyleJson, tasks[0].BarTextJson);
                 DateTime startDate = bardata1.PlanDate[0].Item1;
-                DateTime endDate = bardata1.PlanDate[0].Item2;
+                DateTime endDate = bardata1.PlanDate[0].Item2.AddDays(-1);
                 foreach (Task task1 in tasks)
                 {
                     var bardata = JsonDateParser.GetDateRanges(task1.WorktimeJson, task1.ActualtimeJson,

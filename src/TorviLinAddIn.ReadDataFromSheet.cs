@@ -49,7 +49,7 @@ namespace ExcelPlanAddIn
                 #endregion
 
                 //读第一行
-                Range rangeFirstLine = ws.UsedRange.Rows[1, Type.Missing] as Range;
+                Range rangeFirstLine = ws.Rows[1, Type.Missing] as Range;
                 for (int i = 1; i < columnNum-6; i++)
                 {
                     string str = ReadCellValueSafe(rangeFirstLine.Cells[1, i]);
@@ -73,7 +73,7 @@ namespace ExcelPlanAddIn
                         task.BaseData.Add(item);
                     }
 
-                    Range range = ws.UsedRange.Rows[iRow, Type.Missing] as Range;
+                    Range range = ws.Rows[iRow, Type.Missing] as Range;
                     if (null != range)
                     {
                         //工时

@@ -65,7 +65,7 @@ namespace ExcelPlanAddIn
             // 文字长度超过开始列,逐列累加宽度直到能容纳文字,否则返回 -1
             for (int col = 1; col < startCol; col++)
             {
-                availableWidth += col * widthInExcel;
+                availableWidth += widthInExcel;
                 if (availableWidth >= textWidth)
                 {
                     return (int)Math.Ceiling(col + totaldays);

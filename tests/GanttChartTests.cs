@@ -65,6 +65,66 @@ namespace ExcelPlanAddIn.Tests
         }
 
         [Fact]
+        public void Button1EndsTheChartOnTheLastDayWhenTheFirstTaskEndsLast()
+        {
+            Host.Open();
+            Globals.ThisAddIn.Application.ActiveWorkbook.ActiveSheet.Cells[2, 6].Value2 = "{\"version\":\"1.0.0\",\"count\":\"1\",\"1\":[\"2024-03-04\",\"2024-04-20\"]}";
+            Host.Ribbon.button1.PerformClick();
+            IXLWorksheet sheet = Host.Saved();
+
+            Assert.Equal("2024-04-19", sheet.Cell("D4").GetText());
+            Assert.Equal("19", sheet.Cell("AZ3").GetText());
+            Assert.Equal("", sheet.Cell("BA3").GetString());
+        }
+
+        [Fact]
+        public void Button1ReadsATableWhoseFirstColumnIsEmpty()
+        {
+            Host.Open();
+            for (int row = 1; row <= 4; row++)
+            {
+                Globals.ThisAddIn.Application.ActiveWorkbook.ActiveSheet.Cells[row, 1].Value2 = null;
+            }
+            Host.Ribbon.button1.PerformClick();
+            IXLWorksheet sheet = Host.Saved();
+
+            Assert.Equal("工作名称", sheet.Cell("B3").GetText());
+            Assert.Equal("2024-03-04", sheet.Cell("C4").GetText());
+            Assert.Equal("基础施工", sheet.Cell("F4").GetText());
+            Assert.Equal(XLColor.FromArgb(255, 0, 0), sheet.Cell("J5").Style.Fill.BackgroundColor);
+        }
+
+        [Fact]
+        public void Button1WidensALegendWiderThanTheDaysOneColumnAtATime()
+        {
+            Host.Open();
+            // 35 days of 2 units, then 4.5 widths of column A (8.43): five more columns
+            string caption = Zeros(35 * 2 + 4.5 * 8.43);
+            Globals.ThisAddIn.Application.ActiveWorkbook.ActiveSheet.Cells[5, 12].Value2 = "{\"version\":\"1.0.0\",\"1-1\":\"" + caption + "\"}";
+            Host.Ribbon.button1.PerformClick();
+            IXLWorksheet sheet = Host.Saved();
+
+            Assert.True(sheet.IsMerged("B15:AO15"));
+            Assert.Equal(caption, sheet.Cell("B15").GetText());
+        }
+
+        [Fact]
+        public void Button1WritesALegendThatLeavesNoColumnForTheDescriptionAtItsPlaces()
+        {
+            Host.Open();
+            // 20 and 21 day cells: with the 5 task columns, all 41 columns of the chart
+            string first = Zeros(40), second = Zeros(42);
+            Globals.ThisAddIn.Application.ActiveWorkbook.ActiveSheet.Cells[5, 12].Value2 = "{\"version\":\"1.0.0\",\"1-1\":\"" + first + "\",\"1-2\":\"" + second + "\"}";
+            Host.Ribbon.button1.PerformClick();
+            IXLWorksheet sheet = Host.Saved();
+
+            Assert.Equal(first, sheet.Cell("A15").GetText());
+            Assert.Equal(second, sheet.Cell("B15").GetText());
+            Assert.True(sheet.IsMerged("C15:AO15"));
+            Assert.Equal("本计划为示例。\n休息日以斜线表示。", sheet.Cell("C15").GetText());
+        }
+
+        [Fact]
         public void Button1LeavesAWorkbookNotNamedAsThePlanProgramNamesIt()
         {
             Host.Open("OfficeBuilding24-03-01-09h30m00.xlsx");
@@ -74,6 +134,17 @@ namespace ExcelPlanAddIn.Tests
             Assert.Equal("序号", sheet.Cell("A1").GetText());
             Assert.Equal("基础工程", sheet.Cell("B2").GetText());
             Assert.Empty(sheet.MergedRanges);
+        }
+
+        /// <summary>The longest run of zeros no wider than that in the sheet's font, as the add-in measures it.</summary>
+        private static string Zeros(double width)
+        {
+            string text = "0";
+            while (Host.Ribbon.GetStringWidthInExcelUnits(text + "0", "Calibri", 11) <= width)
+            {
+                text += "0";
+            }
+            return text;
         }
     }
 }
